@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace MetroGS.Pages
+{
+    public partial class UCLicense : UserControl
+    {
+        /// <summary>
+        /// Only loads its XAML; this page has no code-behind logic.
+        /// </summary>
+        public UCLicense()
+        {
+            InitializeComponent();
+        }
+    }
+}
