@@ -8,7 +8,6 @@ using System.Data.OleDb;
 using System.IO;
 using Elysium;
 using Elysium.Controls;
-using Elysium.Graphics;
 using Elysium.Notifications;
 using System.Windows.Threading;
 using System.Threading.Tasks;
