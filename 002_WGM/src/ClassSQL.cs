@@ -442,9 +442,16 @@ namespace WGM
                 conn.Close();
             }
 
+            // A game ticked as completed in the Edit tab has no completion row; it shows no date,
+            // and no text left from the game shown before.
+            if (results.Rows.Count == 0)
+            {
+                sqlresultt3 = "";
+                return;
+            }
+
             //Get result
             string completedtype = results.Rows[0]["completedtype"].ToString();
-            // If no completion row exists, Rows[0] throws, because the table was never loaded.
             string year = results.Rows[0]["playyear"].ToString();
             string month = results.Rows[0]["playmonth"].ToString();
             string day = results.Rows[0]["playday"].ToString();
@@ -663,8 +670,10 @@ namespace WGM
             //Get result
             string result = results.Rows[0]["AVERAGE"].ToString();
 
-            //Converstion
-            double value1 = Math.Round(Convert.ToDouble(result), 1, MidpointRounding.ToEven);
+            //Converstion: AVG of no sessions is NULL, read as an empty string, and shows 0
+            double average;
+            double.TryParse(result, out average);
+            double value1 = Math.Round(average, 1, MidpointRounding.ToEven);
             // value2 and the strings made from it are computed, but only minutes are shown.
             double value2 = Math.Round((value1 / 60), 1, MidpointRounding.ToEven);
 
@@ -987,18 +996,17 @@ namespace WGM
             var sql = "SELECT * FROM gamecentral WHERE gamename = '" + safename + "'";
             gamesresult(sql);
 
-            // The count is moved only from "Prior to WGM" or "0" to 1, and from "1" to 2; any
-            // other stored count is left unchanged, and in that case the completed flag is not
-            // written here.
+            // The count is moved from "Prior to WGM" or "0" to 1, and any count of 1 or more is
+            // raised by one; the second test reads the count as it was before the first update.
             if (sqlresult16 == "Prior to WGM" || sqlresult16 == "0")
             {
                 sql = "UPDATE gamecentral SET completed='Yes', completedresult='1' WHERE gamename = '" + safename + "'";
                 gamesupdate(sql);
             }
 
-            if (sqlresult16 == "1")
+            Int32 num;
+            if (Int32.TryParse(sqlresult16, out num) && num >= 1)
             {
-                Int32 num = Convert.ToInt32(sqlresult16);
                 num = num + 1;
 
                 string newnum = Convert.ToString(num);
@@ -1056,8 +1064,8 @@ namespace WGM
             int result_1 = Convert.ToInt32(sqlresultt5);
             int result_2 = Convert.ToInt32(sqlresultt4);
             // The division is on integers before the value becomes decimal, so 7 of 30 shows 23%,
-            // not 23.3%. A library count of 0 or not yet loaded throws.
-            decimal devresult = result_1 * 100 / result_2;
+            // not 23.3%. An empty library shows 0%.
+            decimal devresult = result_2 == 0 ? 0 : result_1 * 100 / result_2;
             Window.textbox_gamecompleted.Text = sqlresultt5 + " Games / " + devresult + "% of the Library";
         }
 

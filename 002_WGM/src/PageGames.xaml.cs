@@ -809,19 +809,27 @@ namespace WGM
 
                 int month = starttime.Month;
                 int year = starttime.Year;
-                // Unlike the label handler, this stop branch always records a plain session,
-                // whatever is in the completion box. It leaves the completion fields visible with
-                // emptied text.
-                sql = "INSERT INTO timetrack([gamelink], [sessiontime], [playday], [playweek], [playmonth], [playyear])VALUES('" + SqlLiteral(gamelink) + "', '" + time + "', '" + Dayofmonth + "', '" + week + "', '" + month + "', '" + year + "')";
-       
-                ClassSQL.gamesupdate(sql);
+                // As in the label handler, text in the completion box records the session as a
+                // completion of that type.
+                string playtype = this.textbox_completionstatus.Text;
+                if (playtype == "")
+                {
+                    sql = "INSERT INTO timetrack([gamelink], [sessiontime], [playday], [playweek], [playmonth], [playyear])VALUES('" + SqlLiteral(gamelink) + "', '" + time + "', '" + Dayofmonth + "', '" + week + "', '" + month + "', '" + year + "')";
+                    ClassSQL.gamesupdate(sql);
+                }
+                else
+                {
+                    sql = "INSERT INTO timetrack([gamelink], [sessiontime], [playday], [playweek], [playmonth], [playyear], [completedstatus], [completedtype])VALUES('" + SqlLiteral(gamelink) + "', '" + time + "', '" + Dayofmonth + "', '" + week + "', '" + month + "', '" + year + "', 'Yes', '" + SqlLiteral(playtype) + "')";
+                    ClassSQL.gamesupdate(sql);
+                    ClassSQL.gamescomplecal(gamelink);
+                }
 
                 sql = "UPDATE gamecentral SET lastplayed='" + SqlLiteral(DateTime.Now.ToString("D")) + "', lastplayedweek='" + week.ToString() + "', lastplayedmonth='" + month.ToString() + "' WHERE gamename = '" + SqlLiteral(gamelink) + "'";
   
                 ClassSQL.gamesupdate(sql);
 
-                this.label_completionstatus.Visibility = Visibility.Visible;
-                this.textbox_completionstatus.Visibility = Visibility.Visible;
+                this.label_completionstatus.Visibility = Visibility.Hidden;
+                this.textbox_completionstatus.Visibility = Visibility.Hidden;
                 this.textbox_completionstatus.Text = "";
                 ClassSQL.datarefresh(this);
             }
