@@ -383,8 +383,19 @@ namespace MetroGS.AppClass
         //Search
         public void gamessearch(UCSearch Window, string sql)
         {
+            gamessearch(Window, sql, null);
+        }
+
+        /// <summary>
+        /// Lists column 1 of each row found. A null name means the SQL has no ? placeholder, as in
+        /// gamesresult.
+        /// </summary>
+        public void gamessearch(UCSearch Window, string sql, string gamename)
+        {
             Window.lb_searchresult.Items.Clear();
             OleDbCommand cmd = new OleDbCommand(sql, conn);
+            if (gamename != null)
+                cmd.Parameters.AddWithValue("?", gamename);
             conn.Open();
             OleDbDataReader dr = cmd.ExecuteReader();
 
