@@ -429,8 +429,9 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                // Only session rows that carry a completion status are read. Rows[0] below is the
-                // first row the database returns, since no order is given.
+                // Only session rows that carry a completion status are read. With no order given,
+                // Jet returns them in the order they were recorded, so the last row below is the
+                // latest completion.
                 sqlGetNameQuery.CommandText = "SELECT gamelink, completedstatus, completedtype, playday, playmonth, playyear FROM timetrack WHERE completedstatus Is Not Null AND gamelink = ?";
                 sqlGetNameQuery.Parameters.AddWithValue("@gamelink", gamename);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
@@ -451,10 +452,10 @@ namespace WGM
             }
 
             //Get result
-            string completedtype = results.Rows[0]["completedtype"].ToString();
-            string year = results.Rows[0]["playyear"].ToString();
-            string month = results.Rows[0]["playmonth"].ToString();
-            string day = results.Rows[0]["playday"].ToString();
+            string completedtype = results.Rows[results.Rows.Count - 1]["completedtype"].ToString();
+            string year = results.Rows[results.Rows.Count - 1]["playyear"].ToString();
+            string month = results.Rows[results.Rows.Count - 1]["playmonth"].ToString();
+            string day = results.Rows[results.Rows.Count - 1]["playday"].ToString();
 
             // Month numbers are turned into English names by hand, so the text stays in English
             // whatever the culture; an unknown value is shown as it is.

@@ -164,7 +164,7 @@ namespace WGM
         {
             appbar.IsOpen = false;
             
-            string url = @"https://updates.example/currentrelease.txt?token_hash=TOKEN_PLACEHOLDER&dl=1";
+            string url = Settings.Default.updateurl;
             string filename = "currentrelease.txt";
             string urlAddress;
 

@@ -113,5 +113,14 @@ namespace WGM.Properties {
                 this["backuppath"] = value;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8000/")]
+        public string updateurl {
+            get {
+                return ((string)(this["updateurl"]));
+            }
+        }
     }
 }

@@ -166,8 +166,8 @@ namespace MetroGS.AppClass
 
                     if (sqlresult16 != "Prior to WGM")
                     {
-                        // Reads the first completion row from timetrack. This throws if the game
-                        // is marked completed but has no such row.
+                        // Reads the first completion row from timetrack. A game marked completed
+                        // without such a row shows no date.
                         completiongstatus(gn);
 
 
@@ -208,10 +208,10 @@ namespace MetroGS.AppClass
                 
                 // The cover file name is the raw game name. Characters that are invalid in a path
                 // make File.Exists return false, so the placeholder cover is shown.
-                if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\GamesCovers\\" + gn + ".jpg"))
+                if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + gn + ".jpg"))
                 {
                     Window.img_cover.Stretch = System.Windows.Media.Stretch.Fill;
-                    Window.img_cover.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\GamesCovers\\" + gn + ".jpg"));
+                    Window.img_cover.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + gn + ".jpg"));
                 }
                 else
                 {
@@ -273,6 +273,14 @@ namespace MetroGS.AppClass
                     dt.Load(dr);
                 dr.Close();
                 conn.Close();
+            }
+
+            // A game marked completed outside MetroGS has no completion row; it shows no date,
+            // and no text left from the game shown before.
+            if (dt.Rows.Count == 0)
+            {
+                sqlresultt3 = "";
+                return;
             }
 
             //years and month and day
@@ -669,8 +677,8 @@ namespace MetroGS.AppClass
         //--------------Top 6 games--------------
         public void topgame(topat Window)
         {
-            // Only the first of up to six ranked rows is shown. An empty timetrack leaves no rows,
-            // so the catch swallows the IndexOutOfRange and ss3 stays "0".
+            // The first five of up to six ranked rows are shown. An empty timetrack leaves no
+            // rows, so the catch swallows the IndexOutOfRange and ss3 stays "0".
             DataTable dt = new DataTable();
             conn.Open();
             if (conn.State == ConnectionState.Open)
@@ -703,12 +711,28 @@ namespace MetroGS.AppClass
             // Convert.ToInt32 throws if the sum is fractional text such as "12.5".
             int result = Convert.ToInt32(ss3);
 
-            // This folder is "Gamecover", not the "GamesCovers" folder used by the detail view.
-            // With no file, the image stays empty.
+            // Covers come from the "Gamecover" folder, as in the detail view. With no file, the
+            // image stays empty.
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + Window.tb_gl1.Text + ".jpg"))
             {
                 Window.img_c1.Stretch = System.Windows.Media.Stretch.Fill;
                 Window.img_c1.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + Window.tb_gl1.Text + ".jpg"));
+            }
+
+            // Rows 2 to 5 take the next four games the same way; with fewer games a row stays empty.
+            TextBlock[] names = { Window.tb_gl1_Copy, Window.tb_gl1_Copy1, Window.tb_gl1_Copy2, Window.tb_gl1_Copy3 };
+            TextBlock[] times = { Window.tb_tt1_Copy, Window.tb_tt1_Copy1, Window.tb_tt1_Copy2, Window.tb_tt1_Copy3 };
+            Image[] covers = { Window.img_c1_Copy, Window.img_c1_Copy1, Window.img_c1_Copy2, Window.img_c1_Copy3 };
+            for (int i = 0; i < names.Length && i + 1 < dt.Rows.Count; i++)
+            {
+                names[i].Text = dt.Rows[i + 1]["GameName"].ToString();
+                times[i].Text = dt.Rows[i + 1]["SumOfsessiontime"].ToString() + " Minutes";
+                string cover = AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + names[i].Text + ".jpg";
+                if (File.Exists(cover))
+                {
+                    covers[i].Stretch = System.Windows.Media.Stretch.Fill;
+                    covers[i].Source = new BitmapImage(new Uri(cover));
+                }
             }
         }
     }
