@@ -216,29 +216,30 @@ namespace WGM
             conn.Open();
             OleDbDataReader reader = com.ExecuteReader();
             // When several rows match, the fields end up holding the last row; when none match,
-            // they keep the values from the last game read, since they are shared fields.
+            // they keep the values from the last game read, since they are shared fields. A NULL
+            // cell reads as an empty string.
             try
             {
                 while (reader.Read() == true)
                 {
-                    sqlresult1 = reader.GetString(1).ToString();//gamename
-                    sqlresult2 = reader.GetString(2).ToString();//rsavegame
-                    sqlresult3 = reader.GetString(3).ToString();//rcompany
-                    sqlresult4 = reader.GetString(4).ToString();//rcomprel
-                    sqlresult5 = reader.GetString(5).ToString();//rreldate
-                    sqlresult6 = reader.GetString(6).ToString();//rtype
-                    sqlresult7 = reader.GetString(7).ToString();//rnote
-                    sqlresult8 = reader.GetString(8).ToString();//rthegood
-                    sqlresult9 = reader.GetString(9).ToString();//rthebad
-                    sqlresult10 = reader.GetString(10).ToString();//rdescp
-                    sqlresult11 = reader.GetString(11).ToString();//rexe
-                    sqlresult12 = reader.GetString(12).ToString();//lastplayed
-                    sqlresult13 = reader.GetString(13).ToString();//completed
+                    sqlresult1 = reader[1].ToString();//gamename
+                    sqlresult2 = reader[2].ToString();//rsavegame
+                    sqlresult3 = reader[3].ToString();//rcompany
+                    sqlresult4 = reader[4].ToString();//rcomprel
+                    sqlresult5 = reader[5].ToString();//rreldate
+                    sqlresult6 = reader[6].ToString();//rtype
+                    sqlresult7 = reader[7].ToString();//rnote
+                    sqlresult8 = reader[8].ToString();//rthegood
+                    sqlresult9 = reader[9].ToString();//rthebad
+                    sqlresult10 = reader[10].ToString();//rdescp
+                    sqlresult11 = reader[11].ToString();//rexe
+                    sqlresult12 = reader[12].ToString();//lastplayed
+                    sqlresult13 = reader[13].ToString();//completed
                     // Columns 14 and 15 (playweek and playmonth) are skipped here; only the list
                     // filters use them.
-                    sqlresult16 = reader.GetString(16).ToString();//completedresult
-                    sqlresult17 = reader.GetString(17).ToString();//completedstatus
-                    sqlresult18 = reader.GetString(18).ToString();//favorite
+                    sqlresult16 = reader[16].ToString();//completedresult
+                    sqlresult17 = reader[17].ToString();//completedstatus
+                    sqlresult18 = reader[18].ToString();//favorite
                 }
             }
             catch (Exception e)
@@ -429,10 +430,9 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                // Only session rows that carry a completion status are read. With no order given,
-                // Jet returns them in the order they were recorded, so the last row below is the
-                // latest completion.
-                sqlGetNameQuery.CommandText = "SELECT gamelink, completedstatus, completedtype, playday, playmonth, playyear FROM timetrack WHERE completedstatus Is Not Null AND gamelink = ?";
+                // Only session rows that carry a completion status are read, in the order they were
+                // recorded, so the last row below is the latest completion.
+                sqlGetNameQuery.CommandText = "SELECT gamelink, completedstatus, completedtype, playday, playmonth, playyear FROM timetrack WHERE completedstatus Is Not Null AND gamelink = ? ORDER BY ID";
                 sqlGetNameQuery.Parameters.AddWithValue("@gamelink", gamename);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
@@ -531,14 +531,19 @@ namespace WGM
         //Game Update
         public void gamesupdate(string sql)
         {
-            // This runs any SQL it is given with no error handling; if the statement fails, the
-            // exception leaves the connection open, and the next Open on this shared connection
-            // will then throw.
+            // This runs any SQL it is given; if the statement fails, the exception goes to the
+            // caller and the shared connection is still closed.
             conn.Open();
-            OleDbCommand sqlGetNameQuery = conn.CreateCommand();
-            sqlGetNameQuery.CommandText = sql;
-            sqlGetNameQuery.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                OleDbCommand sqlGetNameQuery = conn.CreateCommand();
+                sqlGetNameQuery.CommandText = sql;
+                sqlGetNameQuery.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
         //Get Stats
@@ -572,14 +577,16 @@ namespace WGM
             DataTable results = new DataTable();
             conn.Open();
             Int32 result;
-            // The day filter matches only the day of the month, so sessions on the same day number
-            // in other months are counted too.
+            // The day of the month is matched together with the month and the year, so only
+            // today's sessions are counted.
             result = DateTime.Today.Day;
             if (conn.State == System.Data.ConnectionState.Open)
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playday=" + result;
+                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playday=" + result + " AND playmonth = ? AND playyear = ?";
+                sqlGetNameQuery.Parameters.AddWithValue("@playmonth", DateTime.Today.Month);
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {
@@ -607,7 +614,8 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + result;
+                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + result + " AND playyear = ?";
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {
@@ -627,13 +635,14 @@ namespace WGM
             DataTable results = new DataTable();
             conn.Open();
             Int32 result;
-            // The month filter ignores the year, so the same month of earlier years is added in.
+            // The month is matched together with the year, so earlier years are left out.
             result = DateTime.Today.Month;
             if (conn.State == System.Data.ConnectionState.Open)
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playmonth=" + result;
+                sqlGetNameQuery.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playmonth=" + result + " AND playyear = ?";
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {
@@ -776,7 +785,9 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playday=" + result + " GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playday=" + result + " AND playmonth = ? AND playyear = ? GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.Parameters.AddWithValue("@playmonth", DateTime.Today.Month);
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {
@@ -851,7 +862,8 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playweek=" + result + " GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playweek=" + result + " AND playyear = ? GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {
@@ -925,7 +937,8 @@ namespace WGM
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
                 sqlGetNameQuery.CommandType = CommandType.Text;
-                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playmonth=" + result + " GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.CommandText = "SELECT TOP 6 timetrack.gamelink AS GameName, Sum(timetrack.sessiontime) AS SumOfsessiontime FROM timetrack WHERE playmonth=" + result + " AND playyear = ? GROUP BY timetrack.gamelink ORDER BY Sum(timetrack.sessiontime) DESC;";
+                sqlGetNameQuery.Parameters.AddWithValue("@playyear", DateTime.Today.Year);
                 OleDbDataReader reader = sqlGetNameQuery.ExecuteReader();
                 if (reader.HasRows)
                 {

@@ -173,9 +173,17 @@ namespace WGM
             {
                 urlAddress = url + filename;
                 // The file is written to the current working directory under a relative name.
-                // Network or write errors are not caught here and propagate out of the click
-                // handler.
-                client.DownloadFile(urlAddress, filename);
+                // When the release server cannot be reached, a notification says so and nothing
+                // else changes.
+                try
+                {
+                    client.DownloadFile(urlAddress, filename);
+                }
+                catch (WebException ex)
+                {
+                    Elysium.Notifications.NotificationManager.TryPushAsync("Update", "The update check failed: " + ex.Message);
+                    return;
+                }
             }
 
             string value;

@@ -29,8 +29,11 @@ namespace WGM
         {
             listbox_log.Items.Clear();
             button_backup.IsEnabled = false;
+            // Both backups share the savepath field, so neither starts while the other runs.
+            menuitem_selected.IsEnabled = false;
             pb_backup.Value = 0;
             pb_backup_running.Visibility = Visibility.Visible;
+            int failed = 0;
 
             var conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + System.AppDomain.CurrentDomain.BaseDirectory + "\\Resources\\gamesdb.mdb");
             Task t = Task.Factory.StartNew(() =>
@@ -59,6 +62,10 @@ namespace WGM
                     // run the delegate, which keeps the log in row order.
                     while (reader.Read())
                     {
+                        // A game that fails is logged and counted, and the next game is still
+                        // copied.
+                        try
+                        {
                             // Column 2 holds the save path and column 1 the game name, by position
                             // in SELECT *; reordering the table's columns shifts both. Rows whose
                             // path is the literal "NOT SET" are skipped here and are also left out
@@ -104,13 +111,28 @@ namespace WGM
                                     }
                                 );
                             }
+                        }
+                        catch (Exception ex)
+                        {
+                            failed++;
+                            gamename = reader[1].ToString();
+                            Dispatcher.Invoke(
+                                (ThreadStart)delegate
+                                {
+                                    listbox_log.Items.Add("Backup of " + gamename + " failed: " + ex.Message);
+                                    listbox_log.SelectedIndex = listbox_log.Items.Count - 1;
+                                    listbox_log.ScrollIntoView(listbox_log.Items[listbox_log.SelectedIndex]);
+                                }
+                            );
+                        }
                     }
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
-                    // Any failure in a row, including a missing save folder, ends the whole run;
-                    // the finally block below still runs and still logs success.
+                    // A failure outside a game's copy ends the run, and the finally block below
+                    // reports it.
+                    failed++;
                     return;
                 }
                 finally
@@ -123,21 +145,24 @@ namespace WGM
                         {
                             listbox_log.SelectedIndex = listbox_log.Items.Count - 1;
                             listbox_log.ScrollIntoView(listbox_log.Items[listbox_log.SelectedIndex]);
-                            listbox_log.Items.Add("Backup was completed successfully");
+                            string status = failed == 0 ? "Backup was completed successfully" : "Backup was completed with " + failed + " errors";
+                            listbox_log.Items.Add(status);
                             listbox_log.SelectedIndex = listbox_log.Items.Count - 1;
                             listbox_log.ScrollIntoView(listbox_log.Items[listbox_log.SelectedIndex]);
-                            NotificationManager.TryPushAsync("Status", "Backup was completed successfully");
+                            NotificationManager.TryPushAsync("Status", status);
                             button_backup.IsEnabled = true;
+                            menuitem_selected.IsEnabled = true;
                         }
                     );
                 }
             });
             // This continuation runs on the UI thread's synchronization context, captured here on
             // the UI thread, so it can set controls directly; it runs after the task ends whether
-            // it succeeded or not.
+            // it succeeded or not, and fills the bar only when nothing failed.
             t.ContinueWith((t2) =>
             {
-                pb_backup.Value = pb_backup.Maximum;
+                if (failed == 0)
+                    pb_backup.Value = pb_backup.Maximum;
                 pb_backup_running.Visibility = Visibility.Hidden;
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }
@@ -238,12 +263,15 @@ namespace WGM
                 return;
             listbox_log.Items.Clear();
             button_backup.IsEnabled = false;
+            // Both backups share the savepath field, so neither starts while the other runs.
+            menuitem_selected.IsEnabled = false;
             pb_backup.Value = 0;
             pb_backup_running.Visibility = Visibility.Visible;
             // Taken on the UI thread before the task starts, since SelectedItem must not be read
             // from the worker thread. This local shadows the field of the same name, so the lines
             // below write the local, not the field.
             string gamename = listbox_gamelist.SelectedItem.ToString();
+            bool failed = false;
 
             var conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + System.AppDomain.CurrentDomain.BaseDirectory + "\\Resources\\gamesdb.mdb");
             Task t = Task.Factory.StartNew(() =>
@@ -311,6 +339,13 @@ namespace WGM
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    failed = true;
+                    Dispatcher.Invoke(
+                        (ThreadStart)delegate
+                        {
+                            listbox_log.Items.Add("Backup of " + gamename + " failed: " + ex.Message);
+                        }
+                    );
                     return;
                 }
                 finally
@@ -322,19 +357,21 @@ namespace WGM
                         {
                             listbox_log.SelectedIndex = listbox_log.Items.Count - 1;
                             listbox_log.ScrollIntoView(listbox_log.Items[listbox_log.SelectedIndex]);
-                            listbox_log.Items.Add("Backup was completed successfully");
+                            listbox_log.Items.Add(failed ? "Backup failed" : "Backup was completed successfully");
                             listbox_log.SelectedIndex = listbox_log.Items.Count - 1;
                             listbox_log.ScrollIntoView(listbox_log.Items[listbox_log.SelectedIndex]);
                             // Unlike the full backup, this path shows no notification when it
                             // finishes.
                             button_backup.IsEnabled = true;
+                            menuitem_selected.IsEnabled = true;
                         }
                     );
                 }
             });
             t.ContinueWith((t2) =>
             {
-                pb_backup.Value = pb_backup.Maximum;
+                if (!failed)
+                    pb_backup.Value = pb_backup.Maximum;
                 pb_backup_running.Visibility = Visibility.Hidden;
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }

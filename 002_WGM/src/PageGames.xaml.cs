@@ -309,6 +309,9 @@ namespace WGM
 
             if (playing == 0)
             {
+                // With no game selected there is nothing to launch, and nothing is changed.
+                if (listbox_gamelist.SelectedItem == null)
+                    return;
                 label_left.IsEnabled = false;
                 label_left.Opacity = 0.25;
                 label_right.IsEnabled = false;
@@ -326,8 +329,6 @@ namespace WGM
                 playing = 1;
                 label_gamestart.Content = "q";
 
-                // A game must be selected. With no selection SelectedItem is null and ToString()
-                // throws, the same as in every handler below that reads it.
                 string gamename = listbox_gamelist.SelectedItem.ToString();
 
                 string sql = "SELECT * FROM gamecentral WHERE gamename = '" + SqlLiteral(gamename) + "'";
@@ -430,6 +431,8 @@ namespace WGM
 
         private void button_save_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             button_save.Content = "Change Saved";
             Thread thread = new Thread(new ParameterizedThreadStart(WriteSave));
             // Only the button caption is handled on the thread. The save itself runs below on the
@@ -446,9 +449,8 @@ namespace WGM
                 coche = "No";
             }
             string gamename = listbox_gamelist.SelectedItem.ToString();
-            // Apostrophes are removed from the description rather than kept, so SqlLiteral finds
-            // none to double.
-            string descp = textbox_descpedit.Text.Replace("'", "");
+            // SqlLiteral doubles any apostrophe, so the description is stored as typed.
+            string descp = textbox_descpedit.Text;
             sql = "UPDATE gamecentral SET gametype='" + SqlLiteral(combobox_type.Text) + "', gamecompatibility='" + SqlLiteral(combobox_comp.Text) + "', gamedescription='" + SqlLiteral(descp) + "', completed='" + coche + "' WHERE gamename = '" + SqlLiteral(gamename) + "'";
 
 
@@ -472,6 +474,8 @@ namespace WGM
 
         private void button_cover_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             String gamename = listbox_gamelist.SelectedItem.ToString();
             OpenFileDialog fd1 = new OpenFileDialog();
             DialogResult dr = fd1.ShowDialog();
@@ -491,6 +495,8 @@ namespace WGM
 
         private void button_exe_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             // With Steam ticked, the ID overlay is shown instead of a file dialog.
             if (checkbox_steam.IsChecked ==true)
             {
@@ -697,9 +703,8 @@ namespace WGM
 
                     OleDbCommand dcmd4 = databaseConnection.CreateCommand();
                     dcmd4.CommandType = CommandType.Text;
-                    // Sorted longest first, and only row 0 is read, so this shows the longest
-                    // session and not the last one.
-                    dcmd4.CommandText = "SELECT TOP 2 timetrack.sessiontime AS sessiontime FROM timetrack WHERE gamelink = ? ORDER BY sessiontime DESC;";
+                    // Sorted newest first, and only row 0 is read, so this shows the last session.
+                    dcmd4.CommandText = "SELECT TOP 2 timetrack.sessiontime AS sessiontime FROM timetrack WHERE gamelink = ? ORDER BY ID DESC;";
                     dcmd4.Parameters.AddWithValue("@gamelink", gamelink);
                     OleDbDataReader dataReader4 = dcmd4.ExecuteReader();
                     if (dataReader4.HasRows)
@@ -741,6 +746,8 @@ namespace WGM
 
         private void menuitem_selected1_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
 
             string gamename = listbox_gamelist.SelectedItem.ToString();
             int warnning = 0;
@@ -798,6 +805,12 @@ namespace WGM
                 catch (Exception ex)
                 {
                     System.Console.WriteLine(ex.Message);
+                    // A failed copy is reported instead of the completion below.
+                    warnning = 1;
+                    this.Dispatcher.Invoke(delegate
+                    {
+                        NotificationManager.TryPushAsync(gamename, "Backup failed: " + ex.Message);
+                    });
                 }
                 finally
                 {
@@ -856,6 +869,8 @@ namespace WGM
         /// </summary>
         private void button_edit_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             // savemode 0 is read-only display and 1 is editing. textbox_note sits on top of the
             // combo box and hides it in display mode.
             if (savemode == 1)
@@ -873,10 +888,9 @@ namespace WGM
                 textbox_note.Text = comboxbox_note.Text;
 
                 string gamename = listbox_gamelist.SelectedItem.ToString();
-                // As in the Edit tab, apostrophes are stripped from both review texts before they
-                // are saved.
-                string plus = textbox_thegood.Text.Replace("'", "");
-                string moin = textbox_thebad.Text.Replace("'", "");
+                // As in the Edit tab, both review texts are stored as typed.
+                string plus = textbox_thegood.Text;
+                string moin = textbox_thebad.Text;
                 sql = "UPDATE gamecentral SET reviewnote='" + SqlLiteral(comboxbox_note.Text) + "', reviewplus='" + SqlLiteral(plus) + "', reviewmoin='" + SqlLiteral(moin) + "' WHERE gamename = '" + SqlLiteral(gamename) + "'";
 
                 ClassSQL.gamesupdate(sql);
@@ -902,7 +916,9 @@ namespace WGM
         {
             webbrowser_defiance.Visibility = Visibility.Hidden;
             progressring_defiance.Visibility = Visibility.Visible;
-            // Navigated is also wired in XAML. Each click here adds one more handler.
+            // Navigated is also wired in XAML. Removing the handler before adding it keeps it
+            // registered once, however often the tab is clicked.
+            webbrowser_defiance.Navigated -= new NavigatedEventHandler(webbrowser_defiance_Navigated);
             webbrowser_defiance.Navigated += new NavigatedEventHandler(webbrowser_defiance_Navigated);
             webbrowser_defiance.Navigate("http://forums.defiance.com/");
 
@@ -920,33 +936,28 @@ namespace WGM
             label_right.Visibility = Visibility.Hidden;
             label_left.Visibility = Visibility.Hidden;
 
-            // && binds tighter than ||, so this reads (not a digit key and not Backspace) or
-            // Return. The virtual-key code is cast to a char: top-row digit keys 0–9 map to
-            // '0'–'9' and skip the search, while letter keys map to 'A'–'Z' and run it.
-            if (!char.IsDigit((char)KeyInterop.VirtualKeyFromKey(e.Key)) && e.Key != Key.Back || e.Key == Key.Return)
+            // Every key reruns the search, so Backspace and digits update the list too.
+            // Ctrl clears the search and returns to All Games.
+            if (e.Key == Key.RightCtrl | e.Key == Key.LeftCtrl)
             {
-                // Ctrl clears the search and returns to All Games.
-                if (e.Key == Key.RightCtrl | e.Key == Key.LeftCtrl)
-                {
-                        textbox_search.Text = "";
-                        sql = "SELECT * FROM gamecentral ORDER BY gamename";
-                        ClassSQL.gamesfill(this, sql);
-                        ClassSQL.gamesfill(this, sql);
-                        label_selection.Content = "All Games";
+                    textbox_search.Text = "";
+                    sql = "SELECT * FROM gamecentral ORDER BY gamename";
+                    ClassSQL.gamesfill(this, sql);
+                    ClassSQL.gamesfill(this, sql);
+                    label_selection.Content = "All Games";
 
-                        label_right.Visibility = Visibility.Visible;
-                        label_left.Visibility = Visibility.Visible;
-                }
-                else
-                {
-                    // Through OLE DB, Jet uses ANSI wildcards, so % matches any run of characters.
-                    // Empty search text lists every game. SqlLiteral escapes only quotes, so a %
-                    // or _ typed by the user also acts as a wildcard.
-                    string field = "SELECT * FROM gamecentral WHERE gamename LIKE '%" + SqlLiteral(textbox_search.Text) + "%' ORDER BY gamename";
-                    ClassSQL.gamesfill(this, field);
-                    ClassSQL.gamesfill(this, field);
-                }
-            }           
+                    label_right.Visibility = Visibility.Visible;
+                    label_left.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                // Through OLE DB, Jet uses ANSI wildcards, so % matches any run of characters.
+                // Empty search text lists every game. SqlLiteral escapes only quotes, so a %
+                // or _ typed by the user also acts as a wildcard.
+                string field = "SELECT * FROM gamecentral WHERE gamename LIKE '%" + SqlLiteral(textbox_search.Text) + "%' ORDER BY gamename";
+                ClassSQL.gamesfill(this, field);
+                ClassSQL.gamesfill(this, field);
+            }
         }
 
         void webload(Object obj)
@@ -968,6 +979,8 @@ namespace WGM
         /// </summary>
         private void switch_favorite_Checked(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
                 string gamename = listbox_gamelist.SelectedItem.ToString();
 
                 sql = "UPDATE gamecentral SET favorite='Yes' WHERE gamename = '" + SqlLiteral(gamename) + "'";
@@ -977,6 +990,8 @@ namespace WGM
 
         private void switch_favorite_Unchecked(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             string gamename = listbox_gamelist.SelectedItem.ToString();
 
             sql = "UPDATE gamecentral SET favorite='No' WHERE gamename = '" + SqlLiteral(gamename) + "'";
@@ -1016,6 +1031,8 @@ namespace WGM
 
         private void menuitem_selected5_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             string gamename = listbox_gamelist.SelectedItem.ToString();
 
             sql = "UPDATE gamecentral SET favorite='Yes' WHERE gamename = '" + SqlLiteral(gamename) + "'";
@@ -1043,6 +1060,8 @@ namespace WGM
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             string gamename = listbox_gamelist.SelectedItem.ToString();
 
             sql = "UPDATE gamecentral SET pathtogame='steam://rungameid/" + SqlLiteral(textbox_steam.Text) +  "' WHERE gamename = '" + SqlLiteral(gamename) + "'";
@@ -1059,6 +1078,8 @@ namespace WGM
 
         private void button_path_Click(object sender, RoutedEventArgs e)
         {
+            if (listbox_gamelist.SelectedItem == null)
+                return;
             FolderBrowserDialog fd1 = new FolderBrowserDialog();
             DialogResult dr = fd1.ShowDialog();
 
