@@ -46,6 +46,7 @@ namespace MetroGS.Pages
             bu_backup.IsEnabled = false;
             pb_backup.Value = 0;
             int backupcounting = 0;
+            int backupfailed = 0;
 
             // Created on the UI thread but opened and read only inside the task.
             OleDbConnection conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + @AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\gamesdb.mdb");
@@ -70,45 +71,62 @@ namespace MetroGS.Pages
                 {
                     while (datareader.Read())
                     {
-                        // Rows whose save path is "NOT SET" are skipped, the same filter used for
-                        // the count, so the counter and the progress maximum agree. Columns are
-                        // read by position, so the column order of gamecentral matters.
-                        if (datareader.GetString(2).ToString() != "NOT SET")
+                        // A game that fails is logged and counted, and the next game is still
+                        // copied.
+                        try
                         {
-                            gamename = datareader.GetString(1).ToString();
-                            savepath = datareader.GetString(2).ToString();
+                            // Rows whose save path is "NOT SET" are skipped, the same filter used for
+                            // the count, so the counter and the progress maximum agree. Columns are
+                            // read by position, so the column order of gamecentral matters.
+                            if (datareader.GetString(2).ToString() != "NOT SET")
+                            {
+                                gamename = datareader.GetString(1).ToString();
+                                savepath = datareader.GetString(2).ToString();
+                                Dispatcher.Invoke(() =>
+                                {
+                                    backupcounting++;
+                                    tb_tb.Text = backupcounting.ToString() + "/" + backupcount.ToString() + " to backup";
+                                    li_log.Items.Add("Backup of " + gamename + " was started from " + savepath);
+                                    li_log.SelectedIndex = li_log.Items.Count - 1;
+                                    li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
+                                });
+                                // Each game goes to backuppath\gamename\, and existing files there are
+                                // overwritten.
+                                DirectoryCopy(savepath, MetroGS.Properties.Settings.Default.backuppath + "\\" + gamename + "\\", true);
+                                Dispatcher.Invoke(() =>
+                                {
+                                    li_log.Items.Add("Backup of " + gamename + " was completed successfully");
+                                    li_log.SelectedIndex = li_log.Items.Count - 1;
+                                    li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
+                                    li_log.Items.Add("");
+                                    li_log.SelectedIndex = li_log.Items.Count - 1;
+                                    li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
+                                });
+                                Dispatcher.Invoke(() =>
+                                {
+                                    pb_backup.Value += 1;
+                                });
+                            }
+                        }
+                        catch (Exception exc)
+                        {
+                            backupfailed++;
+                            gamename = datareader[1].ToString();
                             Dispatcher.Invoke(() =>
                             {
-                                backupcounting++;
-                                tb_tb.Text = backupcounting.ToString() + "/" + backupcount.ToString() + " to backup";
-                                li_log.Items.Add("Backup of " + gamename + " was started from " + savepath);
+                                li_log.Items.Add("Backup of " + gamename + " failed: " + exc.Message);
                                 li_log.SelectedIndex = li_log.Items.Count - 1;
                                 li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
-                            });
-                            // Each game goes to backuppath\gamename\, and existing files there are
-                            // overwritten.
-                            DirectoryCopy(savepath, MetroGS.Properties.Settings.Default.backuppath + "\\" + gamename + "\\", true);
-                            Dispatcher.Invoke(() =>
-                            {
-                                li_log.Items.Add("Backup of " + gamename + " was completed successfully");
-                                li_log.SelectedIndex = li_log.Items.Count - 1;
-                                li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
-                                li_log.Items.Add("");
-                                li_log.SelectedIndex = li_log.Items.Count - 1;
-                                li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
-                            });
-                            Dispatcher.Invoke(() =>
-                            {
-                                pb_backup.Value += 1;
                             });
                         }
                     }
                 }
                 catch (Exception exc)
                 {
-                    // An exception ends the whole loop, so later games are not copied. The finally
-                    // block still runs.
+                    // A failure outside a game's copy ends the loop, and the finally block reports
+                    // it.
                     Console.WriteLine(exc.Message);
+                    backupfailed++;
                 }
                 finally
                 {
@@ -120,11 +138,12 @@ namespace MetroGS.Pages
                         tb_tb.Text = "Backup Completed";
                         li_log.SelectedIndex = li_log.Items.Count - 1;
                         li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
-                        li_log.Items.Add("Backup was completed successfully");
+                        string status = backupfailed == 0 ? "was completed successfully" : "was completed with " + backupfailed + " errors";
+                        li_log.Items.Add("Backup " + status);
                         li_log.SelectedIndex = li_log.Items.Count - 1;
                         li_log.ScrollIntoView(li_log.Items[li_log.SelectedIndex]);
                         bu_backup.IsEnabled = true;
-                        ModernDialog.ShowMessage("Backup of " + backupcounting.ToString() + " games was completed successfully", "Backup Completed", MessageBoxButton.OK);
+                        ModernDialog.ShowMessage("Backup of " + backupcounting.ToString() + " games " + status, "Backup Completed", MessageBoxButton.OK);
                     });
 
                 }

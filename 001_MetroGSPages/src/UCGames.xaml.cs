@@ -22,6 +22,11 @@ namespace MetroGS.Pages
         /// </summary>
         int playing = 0;
         DateTime starttime;
+        /// <summary>
+        /// The game launched by the first click; the commit records the session against it, even
+        /// if another game is selected meanwhile.
+        /// </summary>
+        String playinggame;
         String sql;
 
         public UCGames()
@@ -59,10 +64,14 @@ namespace MetroGS.Pages
             var gamename = "";
             if (playing == 0)
             {
+                // With no game selected there is nothing to launch, and nothing is changed.
+                if (lv_gamelist.SelectedIndex == -1)
+                    return;
                 bu_launch.Content = "Commit Playtime";
                 tb_comstats.Visibility = Visibility.Visible;
                 // The item's ToString() must equal the gamename column for the lookup to match.
                 gamename = lv_gamelist.SelectedItem.ToString();
+                playinggame = gamename;
                 // Apostrophes are doubled so names containing them stay inside the SQL string
                 // literal.
                 string sql2 = "SELECT * FROM gamecentral WHERE gamename = '" + gamename.Replace("'", "''") + "'";
@@ -86,7 +95,7 @@ namespace MetroGS.Pages
                 int hoursm = Convert.ToInt32(thours) * 60;
                 int totalm = hoursm + Convert.ToInt32(tminutes);
 
-                gamename = lv_gamelist.SelectedItem.ToString();
+                gamename = playinggame;
 
                 int day = starttime.Day;
                 CultureInfo cult = System.Globalization.CultureInfo.CurrentCulture;

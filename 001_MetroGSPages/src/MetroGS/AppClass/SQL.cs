@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Diagnostics;
 using System.IO;
 using MetroGS.Pages;
+using FirstFloor.ModernUI.Windows.Controls;
 
 namespace MetroGS.AppClass
 {
@@ -57,13 +58,14 @@ namespace MetroGS.AppClass
         {
             Window.lv_gamelist.Items.Clear();
             OleDbCommand cmd = new OleDbCommand(sql, conn);
-            // Opening before ExecuteReader is required. If the connection is already open from an
-            // unfinished call, Open throws.
+            // Opening before ExecuteReader is required. A failed query is handled like a failed
+            // row, and the finally block closes the connection either way.
             conn.Open();
-            OleDbDataReader dr = cmd.ExecuteReader();
+            OleDbDataReader dr = null;
 
             try
             {
+                dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
                     Window.lv_gamelist.Items.Add(dr.GetString(1).ToString());
@@ -77,7 +79,8 @@ namespace MetroGS.AppClass
             }
             finally
             {
-                dr.Close();
+                if (dr != null)
+                    dr.Close();
                 conn.Close();
             }
             // Setting the index fires the list's selection handling. On an empty list this selects
@@ -341,8 +344,7 @@ namespace MetroGS.AppClass
 
         /// <summary>
         /// Reads columns by position, so the gamecentral column order must stay as listed. Columns
-        /// 14 and 15 are skipped. GetString throws on a NULL or a non-text cell. After that, the
-        /// fields hold a mix of new and old values.
+        /// 14 and 15 are skipped. A NULL cell reads as an empty string.
         /// </summary>
         private void gamesresult(string sql, string gamename)
         {
@@ -352,29 +354,30 @@ namespace MetroGS.AppClass
             if (gamename != null)
                 cmd.Parameters.AddWithValue("?", gamename);
             conn.Open();
-            OleDbDataReader dr = cmd.ExecuteReader();
+            OleDbDataReader dr = null;
 
             try
             {
+                dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    sqlresult1 = dr.GetString(1).ToString();//gamename
-                    sqlresult2 = dr.GetString(2).ToString();//gamepatharchive
-                    sqlresult3 = dr.GetString(3).ToString();//gamecompatibility
-                    sqlresult4 = dr.GetString(4).ToString();//gamemessage
-                    sqlresult5 = dr.GetString(5).ToString();//gameinfolink
-                    sqlresult6 = dr.GetString(6).ToString();//gametype
-                    sqlresult7 = dr.GetString(7).ToString();//gameserial
-                    sqlresult8 = dr.GetString(8).ToString();//Publisher
-                    sqlresult9 =  dr.GetString(9).ToString();//Developer
-                    sqlresult10 = dr.GetString(10).ToString();//Description
-                    sqlresult11 = dr.GetString(11).ToString();//gamepath
-                    sqlresult12 = dr.GetString(12).ToString();
+                    sqlresult1 = dr[1].ToString();//gamename
+                    sqlresult2 = dr[2].ToString();//gamepatharchive
+                    sqlresult3 = dr[3].ToString();//gamecompatibility
+                    sqlresult4 = dr[4].ToString();//gamemessage
+                    sqlresult5 = dr[5].ToString();//gameinfolink
+                    sqlresult6 = dr[6].ToString();//gametype
+                    sqlresult7 = dr[7].ToString();//gameserial
+                    sqlresult8 = dr[8].ToString();//Publisher
+                    sqlresult9 =  dr[9].ToString();//Developer
+                    sqlresult10 = dr[10].ToString();//Description
+                    sqlresult11 = dr[11].ToString();//gamepath
+                    sqlresult12 = dr[12].ToString();
 
-                    sqlresult13 = dr.GetString(13).ToString();
-                    sqlresult16 = dr.GetString(16).ToString();//completetimes
-                    sqlresult17 = dr.GetString(17).ToString();//backuptype
-                    sqlresult18 = dr.GetString(18).ToString();//ranking
+                    sqlresult13 = dr[13].ToString();
+                    sqlresult16 = dr[16].ToString();//completetimes
+                    sqlresult17 = dr[17].ToString();//backuptype
+                    sqlresult18 = dr[18].ToString();//ranking
                 }
             }
             catch (Exception e)
@@ -383,7 +386,8 @@ namespace MetroGS.AppClass
             }
             finally
             {
-                dr.Close();
+                if (dr != null)
+                    dr.Close();
                 conn.Close();
             }
         }
@@ -405,12 +409,13 @@ namespace MetroGS.AppClass
             if (gamename != null)
                 cmd.Parameters.AddWithValue("?", gamename);
             conn.Open();
-            OleDbDataReader dr = cmd.ExecuteReader();
+            OleDbDataReader dr = null;
 
             int itemcount = 0;
 
             try
             {
+                dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
                     Window.lb_searchresult.Items.Add(dr.GetString(1).ToString());
@@ -423,7 +428,8 @@ namespace MetroGS.AppClass
             }
             finally
             {
-                dr.Close();
+                if (dr != null)
+                    dr.Close();
                 conn.Close();
                 Window.tb_result.Text = itemcount.ToString() + " result found";
             }
@@ -444,6 +450,7 @@ namespace MetroGS.AppClass
             catch (Exception a)
             {
                 Console.WriteLine(a.Message);
+                ModernDialog.ShowMessage("The game could not be started: " + a.Message, "Launch", MessageBoxButton.OK);
             }
         }
 
@@ -454,18 +461,24 @@ namespace MetroGS.AppClass
         }
 
         /// <summary>
-        /// Runs a non-query SQL statement. If it throws, the connection stays open and the next
-        /// Open call fails.
+        /// Runs a non-query SQL statement. If it throws, the exception goes to the caller and the
+        /// connection is still closed.
         /// </summary>
         private void gamesupdate(string sql, string gamename)
         {
             conn.Open();
-            OleDbCommand icCmd = conn.CreateCommand();
-            icCmd.CommandText = sql;
-            if (gamename != null)
-                icCmd.Parameters.AddWithValue("?", gamename);
-            icCmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                OleDbCommand icCmd = conn.CreateCommand();
+                icCmd.CommandText = sql;
+                if (gamename != null)
+                    icCmd.Parameters.AddWithValue("?", gamename);
+                icCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
         /// <summary>
@@ -549,15 +562,17 @@ namespace MetroGS.AppClass
         {
             DataTable dt = new DataTable();
             conn.Open();
-            // Matches only the day of the month, so sessions on the same day number in any month
-            // or year are counted.
+            // The day of the month is matched together with the month and the year, so only
+            // today's sessions are counted.
             int CurrentDay = DateTime.Today.Day;
             if (conn.State == ConnectionState.Open)
             {
                 OleDbCommand icCmd = conn.CreateCommand();
                 icCmd.CommandType = CommandType.Text;
                 //timetrack is the sql ( which is timer / game playing time)
-                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playday=" + CurrentDay;
+                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playday=" + CurrentDay + " AND playmonth = ? AND playyear = ?";
+                icCmd.Parameters.AddWithValue("?", DateTime.Today.Month);
+                icCmd.Parameters.AddWithValue("?", DateTime.Today.Year);
                 OleDbDataReader dr = icCmd.ExecuteReader();
                 if (dr.HasRows)
                     dt.Load(dr);
@@ -585,7 +600,8 @@ namespace MetroGS.AppClass
                 OleDbCommand icCmd = conn.CreateCommand();
                 icCmd.CommandType = CommandType.Text;
                 //timetrack is the sql ( which is timer / game playing time)
-                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + CurrentWeek2;
+                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + CurrentWeek2 + " AND playyear = ?";
+                icCmd.Parameters.AddWithValue("?", DateTime.Today.Year);
                 OleDbDataReader dr = icCmd.ExecuteReader();
                 if (dr.HasRows)
                     dt.Load(dr);
@@ -602,7 +618,7 @@ namespace MetroGS.AppClass
         {
             DataTable dt = new DataTable();
             conn.Open();
-            // Matches only the month number, so sessions from every year are summed.
+            // The month is matched together with the year, so earlier years are left out.
             int CurrentMonth = DateTime.Today.Month;
 
             if (conn.State == ConnectionState.Open)
@@ -610,7 +626,8 @@ namespace MetroGS.AppClass
                 OleDbCommand icCmd = conn.CreateCommand();
                 icCmd.CommandType = CommandType.Text;
                 //timetrack is the sql ( which is timer / game playing time)
-                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playmonth=" + CurrentMonth;
+                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playmonth=" + CurrentMonth + " AND playyear = ?";
+                icCmd.Parameters.AddWithValue("?", DateTime.Today.Year);
                 OleDbDataReader dr = icCmd.ExecuteReader();
                 if (dr.HasRows)
                     dt.Load(dr);
