@@ -5,9 +5,9 @@ using System.Windows.Controls;
 
 namespace WGM
 {
-    public partial class loading : Page
+    public partial class PageAbout : Page
     {
-        public loading()
+        public PageAbout()
         {
             InitializeComponent();
         }
