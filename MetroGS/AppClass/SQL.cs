@@ -692,7 +692,7 @@ namespace MetroGS.AppClass
         }
 
         //--------------Top 6 games--------------
-        public void topgame(topat Window)
+        public void topgame(UCTopAllTime Window)
         {
             // The first five of up to six ranked rows are shown. An empty timetrack leaves no
             // rows, so the catch swallows the IndexOutOfRange and ss3 stays "0".

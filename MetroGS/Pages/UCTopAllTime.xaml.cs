@@ -4,16 +4,16 @@ using System.Windows.Controls;
 namespace MetroGS.Pages
 {
     /// <summary>
-    /// topat.xaml 的互動邏輯
+    /// UCTopAllTime.xaml 的互動邏輯
     /// </summary>
-    public partial class topat : UserControl
+    public partial class UCTopAllTime : UserControl
     {
         /// <summary>
         /// Each page instance holds its own SQL helper, so the connection and cached results are
         /// not shared with other pages.
         /// </summary>
         AppClass.SQL ClassSQL = new AppClass.SQL();
-        public topat()
+        public UCTopAllTime()
         {
             InitializeComponent();
         }
