@@ -415,7 +415,7 @@ namespace WGM
                     Window.button_cover.IsEnabled = true;
                 }
 
-                Window.comboxbox_note.Text = sqlresult7;
+                Window.combobox_note.Text = sqlresult7;
                 Window.textbox_note.Text = sqlresult7;
                 Window.textbox_thegood.Text = sqlresult8;//Display rthegood
                 Window.textbox_thebad.Text = sqlresult9;//Display rthebad

@@ -20,7 +20,7 @@ namespace WGM
             {
                 string content = streamReader.ReadToEnd();
 
-                textbox_changlog.Text = content;
+                textbox_changelog.Text = content;
 
             }
         }

@@ -320,8 +320,8 @@ namespace WGM
                 // launched game, so the stop branch logs time against the right row.
                 listbox_gamelist.IsEnabled = false;
                 grid_detail.IsEnabled = false;
-                gird_review.IsEnabled = false;
-                gid_edit.IsEnabled = false;
+                grid_review.IsEnabled = false;
+                grid_edit.IsEnabled = false;
                 textbox_search.IsEnabled = false;
                 label_completionstatus.Visibility = Visibility.Visible;
                 textbox_completionstatus.Visibility = Visibility.Visible;
@@ -357,8 +357,8 @@ namespace WGM
                 label_right.Opacity = 1;
                 listbox_gamelist.IsEnabled = true;
                 grid_detail.IsEnabled = true;
-                gird_review.IsEnabled = true;
-                gid_edit.IsEnabled = true;
+                grid_review.IsEnabled = true;
+                grid_edit.IsEnabled = true;
                 textbox_search.IsEnabled = true;
 
                 playing = 0;
@@ -880,18 +880,18 @@ namespace WGM
                 textbox_note.Visibility = Visibility.Visible;
                 textbox_thegood.BorderThickness = new Thickness(0, 0, 0, 0);
                 textbox_thebad.BorderThickness = new Thickness(0, 0, 0, 0);
-                comboxbox_note.BorderThickness = new Thickness(0, 0, 0, 0);
+                combobox_note.BorderThickness = new Thickness(0, 0, 0, 0);
                 textbox_thegood.IsReadOnly = true;
                 textbox_thebad.IsReadOnly = true;
-                comboxbox_note.IsReadOnly = true;
+                combobox_note.IsReadOnly = true;
                 // Copies the chosen note to the overlay text box that is shown while not editing.
-                textbox_note.Text = comboxbox_note.Text;
+                textbox_note.Text = combobox_note.Text;
 
                 string gamename = listbox_gamelist.SelectedItem.ToString();
                 // As in the Edit tab, both review texts are stored as typed.
                 string plus = textbox_thegood.Text;
                 string moin = textbox_thebad.Text;
-                sql = "UPDATE gamecentral SET reviewnote='" + SqlLiteral(comboxbox_note.Text) + "', reviewplus='" + SqlLiteral(plus) + "', reviewmoin='" + SqlLiteral(moin) + "' WHERE gamename = '" + SqlLiteral(gamename) + "'";
+                sql = "UPDATE gamecentral SET reviewnote='" + SqlLiteral(combobox_note.Text) + "', reviewplus='" + SqlLiteral(plus) + "', reviewmoin='" + SqlLiteral(moin) + "' WHERE gamename = '" + SqlLiteral(gamename) + "'";
 
                 ClassSQL.gamesupdate(sql);
             }
@@ -902,10 +902,10 @@ namespace WGM
                 textbox_note.Visibility = Visibility.Hidden;
                 textbox_thegood.BorderThickness = new Thickness(1, 1, 1, 1);
                 textbox_thebad.BorderThickness = new Thickness(1, 1, 1, 1);
-                comboxbox_note.BorderThickness = new Thickness(1, 1, 1, 1);
+                combobox_note.BorderThickness = new Thickness(1, 1, 1, 1);
                 textbox_thegood.IsReadOnly = false;
                 textbox_thebad.IsReadOnly = false;
-                comboxbox_note.IsReadOnly = false;
+                combobox_note.IsReadOnly = false;
             }
 
 

@@ -19,7 +19,7 @@ namespace MetroGS.Pages
             using (StreamReader tr = new StreamReader(@AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\changelog.txt"))
             {
                 string data = tr.ReadToEnd();
-                tb_changlog.Text = data;
+                tb_changelog.Text = data;
             }
         }
 
