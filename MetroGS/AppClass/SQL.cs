@@ -111,7 +111,6 @@ namespace MetroGS.AppClass
                 // days ago gives "Unfinished". Any change to the stored format or culture breaks
                 // the match.
                 DateTime now = DateTime.Now;
-                string today = DateTime.Now.ToString("D");
                 DateTime last1 = now.AddDays(-1);
                 string last1d = last1.ToString("D");
                 DateTime last2 = now.AddDays(-2);
@@ -247,12 +246,12 @@ namespace MetroGS.AppClass
                 conn.Close();
             }
 
-            int nasScore;
-            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out nasScore);
+            int minutes;
+            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out minutes);
             
-            sqlresultt1 = nasScore + " Minutes";
+            sqlresultt1 = minutes + " Minutes";
             // Integer division truncates the hours. For example, 119 minutes gives 1 Hours.
-            sqlresultt2 = (nasScore/60)+ " Hours";
+            sqlresultt2 = (minutes/60)+ " Hours";
         }
 
         /// <summary>
@@ -495,16 +494,14 @@ namespace MetroGS.AppClass
                 sqlcm = "UPDATE gamecentral SET completed='Yes', completedresult='1' WHERE gamename = ?";
                 gamesupdate(sqlcm, gamename ?? "");
             }
-            int res2;
+            int count;
             // A count of 3 is stored as the text '4'. The value comes from int.TryParse, so only
             // digits are built into the SQL.
-            if (int.TryParse(sqlresult16, out res2) && res2 >= 1)
+            if (int.TryParse(sqlresult16, out count) && count >= 1)
             {
-                res2++;
+                count++;
 
-                string IntToString2 = Convert.ToString(res2);
-
-                sqlcm = "UPDATE gamecentral SET completed='Yes', completedresult='" + IntToString2 + "' WHERE gamename = ?";
+                sqlcm = "UPDATE gamecentral SET completed='Yes', completedresult='" + count + "' WHERE gamename = ?";
                 gamesupdate(sqlcm, gamename ?? "");
             }
         }
@@ -527,9 +524,9 @@ namespace MetroGS.AppClass
                 conn.Close();
             }
 
-            int nasScore;
-            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out nasScore);
-            Window.tb_tgt.Text = nasScore + " Minutes / " + (nasScore/60) + " Hours";
+            int minutes;
+            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out minutes);
+            Window.tb_tgt.Text = minutes + " Minutes / " + (minutes/60) + " Hours";
         }
 
         public void avg_gamestime(UCGeneralStats Window)
@@ -549,9 +546,9 @@ namespace MetroGS.AppClass
                 dr.Close();
                 conn.Close();
             }
-            string testss = dt.Rows[0]["AVERAGE"].ToString();
+            string averagetext = dt.Rows[0]["AVERAGE"].ToString();
             double average;
-            double.TryParse(testss, out average);
+            double.TryParse(averagetext, out average);
             // Rounds to one decimal using banker's rounding. For example, 12.25 gives 12.2.
             double doubleValue = Math.Round(average, 1, MidpointRounding.ToEven);
 
@@ -580,9 +577,9 @@ namespace MetroGS.AppClass
                 conn.Close();
             }
 
-            int nasScore;
-            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out nasScore);
-            Window.tb_td.Text = nasScore + " Minutes / " + (nasScore / 60) + " Hours";
+            int minutes;
+            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out minutes);
+            Window.tb_td.Text = minutes + " Minutes / " + (minutes / 60) + " Hours";
         }
 
         public void total_gamestimeweek(UCGeneralStats Window)
@@ -593,14 +590,13 @@ namespace MetroGS.AppClass
             // Uses ISO-like week numbering (first four-day week, Monday start). The stored
             // playweek must use the same rule to match.
             int CurrentWeek = myCI.Calendar.GetWeekOfYear(DateTime.Now, System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            int CurrentWeek2 = CurrentWeek;
 
             if (conn.State == ConnectionState.Open)
             {
                 OleDbCommand icCmd = conn.CreateCommand();
                 icCmd.CommandType = CommandType.Text;
                 //timetrack is the sql ( which is timer / game playing time)
-                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + CurrentWeek2 + " AND playyear = ?";
+                icCmd.CommandText = "SELECT SUM([sessiontime]) AS TOTAL FROM timetrack WHERE playweek=" + CurrentWeek + " AND playyear = ?";
                 icCmd.Parameters.AddWithValue("?", DateTime.Today.Year);
                 OleDbDataReader dr = icCmd.ExecuteReader();
                 if (dr.HasRows)
@@ -609,9 +605,9 @@ namespace MetroGS.AppClass
                 conn.Close();
             }
 
-            int nasScore;
-            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out nasScore);
-            Window.tb_tw.Text = nasScore + " Minutes / " + (nasScore / 60) + " Hours";
+            int minutes;
+            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out minutes);
+            Window.tb_tw.Text = minutes + " Minutes / " + (minutes / 60) + " Hours";
         }
 
         public void total_gamestimemonth(UCGeneralStats Window)
@@ -635,9 +631,9 @@ namespace MetroGS.AppClass
                 conn.Close();
             }
 
-            int nasScore;
-            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out nasScore);
-            Window.tb_tm.Text = nasScore + " Minutes / " + (nasScore / 60) + " Hours";
+            int minutes;
+            int.TryParse(dt.Rows[0]["TOTAL"].ToString(), out minutes);
+            Window.tb_tm.Text = minutes + " Minutes / " + (minutes / 60) + " Hours";
         }
 
         public void total_game(UCGeneralStats Window)
@@ -683,11 +679,11 @@ namespace MetroGS.AppClass
             }
 
             sqlresultt5 = dt.Rows[0]["CountOfgamename"].ToString();
-            int donnn = Convert.ToInt32(sqlresultt5);
-            int ss = Convert.ToInt32(sqlresultt4);
+            int completed = Convert.ToInt32(sqlresultt5);
+            int total = Convert.ToInt32(sqlresultt4);
 
             // Integer percent, truncated. For example, 2 of 3 gives 66.
-            decimal percent = ss == 0 ? 0 : (donnn * 100 / ss);
+            decimal percent = total == 0 ? 0 : (completed * 100 / total);
             Window.tb_cg.Text = sqlresultt5 + " Games / " + percent + "% of the Library";
         }
 
@@ -695,7 +691,7 @@ namespace MetroGS.AppClass
         public void topgame(UCTopAllTime Window)
         {
             // The first five of up to six ranked rows are shown. An empty timetrack leaves no
-            // rows, so the catch swallows the IndexOutOfRange and ss3 stays "0".
+            // rows, so the catch swallows the IndexOutOfRange and topminutes stays "0".
             DataTable dt = new DataTable();
             conn.Open();
             if (conn.State == ConnectionState.Open)
@@ -710,12 +706,12 @@ namespace MetroGS.AppClass
                 dr.Close();
                 conn.Close();
             }
-            string ss3 = "0";
+            string topminutes = "0";
             try
             {
                 Window.tb_gl1.Text = dt.Rows[0]["GameName"].ToString();
                 Window.tb_tt1.Text = dt.Rows[0]["SumOfsessiontime"].ToString() + " Minutes";
-                ss3 = dt.Rows[0]["SumOfsessiontime"].ToString();
+                topminutes = dt.Rows[0]["SumOfsessiontime"].ToString();
             }
             catch (Exception)
             {
@@ -726,7 +722,7 @@ namespace MetroGS.AppClass
             
 
             // Convert.ToInt32 throws if the sum is fractional text such as "12.5".
-            int result = Convert.ToInt32(ss3);
+            int result = Convert.ToInt32(topminutes);
 
             // Covers come from the "Gamecover" folder, as in the detail view. With no file, the
             // image stays empty.
