@@ -519,7 +519,7 @@ namespace WGM
                 // The game is started with its own folder as the working directory, since many
                 // games load files relative to it. A "NOT SET" path or a missing file throws and
                 // is only written to the console.
-                Process FileOpen = Process.Start(new ProcessStartInfo(sqlresult11) { WorkingDirectory = Path.GetDirectoryName(sqlresult11) });
+                Process.Start(new ProcessStartInfo(sqlresult11) { WorkingDirectory = Path.GetDirectoryName(sqlresult11) });
             }
             catch (Exception e)
             {
@@ -607,9 +607,7 @@ namespace WGM
             conn.Open();
             // This must use the same week rule as the list filter in gamesfill_special so that the
             // two views agree.
-            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 result1 = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            Int32 result;
-            result = result1;
+            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 result = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
             if (conn.State == System.Data.ConnectionState.Open)
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
@@ -684,11 +682,6 @@ namespace WGM
             double average;
             double.TryParse(result, out average);
             double value1 = Math.Round(average, 1, MidpointRounding.ToEven);
-            // value2 and the strings made from it are computed, but only minutes are shown.
-            double value2 = Math.Round((value1 / 60), 1, MidpointRounding.ToEven);
-
-            string newvalue1 = Convert.ToString(value1);
-            string newvalue2 = Convert.ToString(value2);
 
             Window.textbox_avg.Text = value1 + " Minutes";
         }
@@ -855,9 +848,7 @@ namespace WGM
         {
             DataTable results = new DataTable();
             conn.Open();
-            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 result1 = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            Int32 result;
-            result = result1;
+            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 result = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
             if (conn.State == System.Data.ConnectionState.Open)
             {
                 OleDbCommand sqlGetNameQuery = conn.CreateCommand();
@@ -1023,8 +1014,7 @@ namespace WGM
             {
                 num = num + 1;
 
-                string newnum = Convert.ToString(num);
-                sql = "UPDATE gamecentral SET completed='Yes', completedresult='" + newnum + "' WHERE gamename = '" + safename + "'";
+                sql = "UPDATE gamecentral SET completed='Yes', completedresult='" + num + "' WHERE gamename = '" + safename + "'";
                 gamesupdate(sql);
             }
         }

@@ -375,7 +375,6 @@ namespace WGM
 
                 TimeSpan gametime = endtime - starttime;
 
-                string dt = DateTime.Now.ToShortDateString();
                 string hs = new DateTime(gametime.Ticks).ToString("HH");
                 string ms = new DateTime(gametime.Ticks).ToString("mm");
                 // Only the hour and minute fields of the elapsed time are read, and seconds are
@@ -391,9 +390,7 @@ namespace WGM
                 // Weeks start on Monday, and week 1 is the first week with at least four days in
                 // the new year. Day, week, month and year all come from starttime, so a session
                 // that runs past midnight counts toward the day it started.
-                int weekNumber = ci.Calendar.GetWeekOfYear(starttime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-
-                int week = weekNumber;
+                int week = ci.Calendar.GetWeekOfYear(starttime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
                 int month = starttime.Month;
                 int year = starttime.Year;
@@ -478,7 +475,7 @@ namespace WGM
                 return;
             String gamename = listbox_gamelist.SelectedItem.ToString();
             OpenFileDialog fd1 = new OpenFileDialog();
-            DialogResult dr = fd1.ShowDialog();
+            fd1.ShowDialog();
             String fs = fd1.FileName;
 
             // FileName stays empty when the dialog is cancelled, so nothing is copied.
@@ -509,7 +506,7 @@ namespace WGM
             else
             {
                 OpenFileDialog fd1 = new OpenFileDialog();
-                DialogResult dr = fd1.ShowDialog();
+                fd1.ShowDialog();
 
 
                 if (fd1.FileName != "")
@@ -665,10 +662,6 @@ namespace WGM
                 // Rounds to one decimal, with ties going to the even digit. Example: an average of
                 // 42.25 minutes shows as 42.2.
                 double time3 = Math.Round(Convert.ToDouble(time2), 1, MidpointRounding.ToEven);
-                double time4 = Math.Round((time3 / 60), 1, MidpointRounding.ToEven);
-
-                string s = Convert.ToString(time3);
-                string t = Convert.ToString(time4);
 
                 textbox_avgsession.Text = time3 + " Minutes";
 
@@ -716,7 +709,7 @@ namespace WGM
                 textbox_lplay.Text = dataTable4.Rows[0]["sessiontime"] + " Minutes";
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 reset();
             }
@@ -750,7 +743,7 @@ namespace WGM
                 return;
 
             string gamename = listbox_gamelist.SelectedItem.ToString();
-            int warnning = 0;
+            int warning = 0;
             OleDbConnection conn = new OleDbConnection(@"Provider=Microsoft.JET.OLEDB.4.0;data source=" + AppDomain.CurrentDomain.BaseDirectory + @"\Resources\gamesdb.mdb");
 
             // The query and the copy run on a thread-pool task. Notifications go through the
@@ -795,7 +788,7 @@ namespace WGM
                                     Elysium.Notifications.NotificationManager.TryPushAsync("WARNING", "This game is not configure for backup");
                                     // Dispatcher.Invoke is synchronous, so this flag is set before
                                     // the finally block reads it.
-                                    warnning = 1;
+                                    warning = 1;
                                 });
 
                             }
@@ -806,7 +799,7 @@ namespace WGM
                 {
                     System.Console.WriteLine(ex.Message);
                     // A failed copy is reported instead of the completion below.
-                    warnning = 1;
+                    warning = 1;
                     this.Dispatcher.Invoke(delegate
                     {
                         NotificationManager.TryPushAsync(gamename, "Backup failed: " + ex.Message);
@@ -817,7 +810,7 @@ namespace WGM
                     dataReader2.Close();
                     conn.Close();
 
-                    if (warnning == 0)
+                    if (warning == 0)
                     {
                         this.Dispatcher.Invoke(delegate
                         {
@@ -1081,7 +1074,7 @@ namespace WGM
             if (listbox_gamelist.SelectedItem == null)
                 return;
             FolderBrowserDialog fd1 = new FolderBrowserDialog();
-            DialogResult dr = fd1.ShowDialog();
+            fd1.ShowDialog();
 
 
             // SelectedPath is empty if the dialog is cancelled before any folder was picked.

@@ -31,7 +31,7 @@ namespace WGM
         private void button_backuppath_Click(object sender, RoutedEventArgs e)
         {
             FolderBrowserDialog fd1 = new FolderBrowserDialog();
-            DialogResult dr = fd1.ShowDialog();
+            fd1.ShowDialog();
 
             // SelectedPath is empty if the dialog is cancelled before any folder was picked.
             if (fd1.SelectedPath != "")

@@ -28,7 +28,6 @@ namespace MetroGS.Pages
         /// as the total in "n/total".
         /// </summary>
         int backupcount = 0;
-        int backupstate = 0;
 
         public Backup()
         {
@@ -224,7 +223,6 @@ namespace MetroGS.Pages
                     // if reading failed.
                     pb_backup.Maximum = backupcount;
                     tb_tb.Text = backupcount.ToString() + " games to backup";
-                    backupstate = 1;
                 }
         }
 

@@ -85,7 +85,6 @@ namespace MetroGS.Pages
                 tb_comstats.Visibility = Visibility.Hidden;
                 DateTime endtime = DateTime.Now; // time after process
                 TimeSpan diff1 = endtime - starttime; //time difference
-                string date = DateTime.Now.ToShortDateString(); //simple date string
 
                 // The elapsed ticks are formatted as a time of day, so seconds are dropped and HH
                 // runs 00–23. For example, 1:35:50 gives 95 minutes.
@@ -101,8 +100,7 @@ namespace MetroGS.Pages
                 CultureInfo cult = System.Globalization.CultureInfo.CurrentCulture;
                 // Day, week, month and year all come from the start time. A session that crosses
                 // midnight is booked on its start day.
-                int weeknow = cult.Calendar.GetWeekOfYear(starttime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-                int week = weeknow;
+                int week = cult.Calendar.GetWeekOfYear(starttime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
                 int month = starttime.Month;
                 int year = starttime.Year;
                 string comstat = tb_comstats.Text;
