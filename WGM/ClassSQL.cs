@@ -53,7 +53,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                 }
             }
             catch (Exception e)
@@ -96,10 +96,10 @@ namespace WGM
                 {
                     // The columns are read by their position in gamecentral; SELECT * in the
                     // caller must keep this column order.
-                    sqlresult12 = reader.GetString(12).ToString(); //lastplayed
-                    sqlresult13 = reader.GetString(13).ToString(); //completed
-                    sqlresult14 = reader.GetString(14).ToString(); //playweek
-                    sqlresult15 = reader.GetString(15).ToString(); //playmonth
+                    sqlresult12 = reader.GetString(12); //lastplayed
+                    sqlresult13 = reader.GetString(13); //completed
+                    sqlresult14 = reader.GetString(14); //playweek
+                    sqlresult15 = reader.GetString(15); //playmonth
                     // The requirement code picks the list: IP for recently played, UF for played
                     // earlier but not completed, US for never played and not completed, CO for
                     // completed. The ipstatus setting sets what "recent" means: 3 or 7 days, the
@@ -111,20 +111,20 @@ namespace WGM
                             // before it, so four dates in all.
                             if (Settings.Default.ipstatus == "3" && (sqlresult12 == date || sqlresult12 == str31 || sqlresult12 == str2 || sqlresult12 == str3))
                             {
-                                Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                             }
                             if (Settings.Default.ipstatus == "7")
                             {
                                 if (sqlresult12 == date || sqlresult12 == str31 || sqlresult12 == str2 || sqlresult12 == str3 || sqlresult12 == str4 || sqlresult12 == str5 || sqlresult12 == str6 || sqlresult12 == str7)
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             if (Settings.Default.ipstatus == "8")
                             {
                                 if (sqlresult14 == date3)
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             if (Settings.Default.ipstatus == "31")
@@ -133,7 +133,7 @@ namespace WGM
                                 // month of an earlier year still counts as played this month.
                                 if (sqlresult15 == DateTime.Today.Month.ToString())
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             break;
@@ -145,7 +145,7 @@ namespace WGM
                             {
                                 if (sqlresult12 != "Never Played")
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             if (Settings.Default.ipstatus == "7")
@@ -154,7 +154,7 @@ namespace WGM
                                 {
                                     if (sqlresult12 != "Never Played")
                                     {
-                                        Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                        Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                     }
                                 }
                             }
@@ -165,14 +165,14 @@ namespace WGM
                                 // unfinished.
                                 if (sqlresult14 != date3 && sqlresult14 != "0" && sqlresult13 != "Yes")
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             if (Settings.Default.ipstatus == "31")
                             {
                                 if (sqlresult15 != DateTime.Today.Month.ToString() && sqlresult15 != "0" && sqlresult13 != "Yes")
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             break;
@@ -182,7 +182,7 @@ namespace WGM
                             {
                                 if (sqlresult13 != "Yes")
                                 {
-                                    Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                    Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
                             }
                             break;
@@ -190,7 +190,7 @@ namespace WGM
                         case "CO":
                             if (sqlresult13 == "Yes")
                             {
-                                Window.listbox_gamelist.Items.Add(reader.GetString(1).ToString()); //gamename
+                                Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                             }
                             break;
                     }
@@ -1099,7 +1099,7 @@ namespace WGM
                 {
                     // Column 12 is lastplayed in gamecentral's column order; the list shows
                     // anonymous objects that the view binds by these property names.
-                    Window.listview_action.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_action.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1136,7 +1136,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_aventure.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_aventure.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1171,7 +1171,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_fps.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_fps.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1206,7 +1206,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_mmorpg.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_mmorpg.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1241,7 +1241,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_racing.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_racing.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1276,7 +1276,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_rpg.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_rpg.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1311,7 +1311,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_simulation.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_simulation.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1346,7 +1346,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_strategy.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_strategy.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)
@@ -1381,7 +1381,7 @@ namespace WGM
             {
                 while (reader.Read() == true)
                 {
-                    Window.listview_survival.Items.Add(new { gamename = reader.GetString(1).ToString(), lastplayed = reader.GetString(12).ToString() });
+                    Window.listview_survival.Items.Add(new { gamename = reader.GetString(1), lastplayed = reader.GetString(12) });
                 }
             }
             catch (Exception e)

@@ -71,13 +71,13 @@ namespace WGM
                             // path is the literal "NOT SET" are skipped here and are also left out
                             // of the game list and pb_backup.Maximum on load, so the bar's count
                             // matches.
-                            if (reader.GetString(2).ToString() != "NOT SET")
+                            if (reader.GetString(2) != "NOT SET")
                             {
                                 // These are page fields, not locals, and the delegates below read
                                 // them when they run; because Invoke is synchronous they still
                                 // hold this row's values.
-                                gamename = reader.GetString(1).ToString();
-                                savepath = reader.GetString(2).ToString();
+                                gamename = reader.GetString(1);
+                                savepath = reader.GetString(2);
                                 Dispatcher.Invoke(
                                     (ThreadStart)delegate
                                     {
@@ -228,7 +228,7 @@ namespace WGM
                 {
                     while (reader.Read())
                     {
-                            if (reader.GetString(2).ToString() != "NOT SET")
+                            if (reader.GetString(2) != "NOT SET")
                             {
                                 Dispatcher.Invoke(
                                     (ThreadStart)delegate
@@ -236,7 +236,7 @@ namespace WGM
                                             // The reader is read inside the UI delegate; this
                                             // works only because Invoke waits, so the reader does
                                             // not advance until the name has been taken.
-                                            listbox_gamelist.Items.Add(reader.GetString(1).ToString());
+                                            listbox_gamelist.Items.Add(reader.GetString(1));
                                             pb_backup.Maximum += 1;
                                         }
                                 );
@@ -298,10 +298,10 @@ namespace WGM
                 {
                     while (reader.Read())
                     {
-                            if (reader.GetString(2).ToString() != "NOT SET")
+                            if (reader.GetString(2) != "NOT SET")
                             {
-                                gamename = reader.GetString(1).ToString();
-                                savepath = reader.GetString(2).ToString();
+                                gamename = reader.GetString(1);
+                                savepath = reader.GetString(2);
                                 Dispatcher.Invoke(
                                     (ThreadStart)delegate
                                     {

@@ -765,7 +765,7 @@ namespace WGM
                             // Columns are read by position from SELECT *, so the gamecentral
                             // column order matters. Column 2 is the save folder, or "NOT SET".
                             // Column 1 becomes the backup folder name.
-                            if (dataReader2.GetString(2).ToString() != "NOT SET")
+                            if (dataReader2.GetString(2) != "NOT SET")
                             {
                                 this.Dispatcher.Invoke(delegate
                                 {
@@ -774,8 +774,8 @@ namespace WGM
 
                                 // gamename is replaced here, so the completion notification shows
                                 // column 1's value.
-                                gamename = dataReader2.GetString(1).ToString();
-                                String root = dataReader2.GetString(2).ToString();
+                                gamename = dataReader2.GetString(1);
+                                String root = dataReader2.GetString(2);
             
                                 // The destination is backuppath\<name>\. Existing files there are
                                 // overwritten.

@@ -68,7 +68,7 @@ namespace MetroGS.AppClass
                 dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    Window.lv_gamelist.Items.Add(dr.GetString(1).ToString());
+                    Window.lv_gamelist.Items.Add(dr.GetString(1));
                     
                 }
             }
@@ -213,12 +213,12 @@ namespace MetroGS.AppClass
                 if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + gn + ".jpg"))
                 {
                     Window.img_cover.Stretch = System.Windows.Media.Stretch.Fill;
-                    Window.img_cover.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + gn + ".jpg"));
+                    Window.img_cover.Source = new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + gn + ".jpg"));
                 }
                 else
                 {
                     Window.img_cover.Stretch = System.Windows.Media.Stretch.Uniform;
-                    Window.img_cover.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\Resources\\NoCover.png"));
+                    Window.img_cover.Source = new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\Resources\\NoCover.png"));
                 }
             }
         }
@@ -417,7 +417,7 @@ namespace MetroGS.AppClass
                 dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    Window.lb_searchresult.Items.Add(dr.GetString(1).ToString());
+                    Window.lb_searchresult.Items.Add(dr.GetString(1));
                     itemcount++;
                 }
             }
@@ -729,7 +729,7 @@ namespace MetroGS.AppClass
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + Window.tb_gl1.Text + ".jpg"))
             {
                 Window.img_c1.Stretch = System.Windows.Media.Stretch.Fill;
-                Window.img_c1.Source = new BitmapImage(new Uri("" + AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + Window.tb_gl1.Text + ".jpg"));
+                Window.img_c1.Source = new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\Gamecover\\" + Window.tb_gl1.Text + ".jpg"));
             }
 
             // Rows 2 to 5 take the next four games the same way; with fewer games a row stays empty.

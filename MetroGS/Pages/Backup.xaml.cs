@@ -48,7 +48,7 @@ namespace MetroGS.Pages
             int backupfailed = 0;
 
             // Created on the UI thread but opened and read only inside the task.
-            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + @AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\gamesdb.mdb");
+            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\gamesdb.mdb");
             var task = Task.Factory.StartNew(() =>
             {
                 String sql = "SELECT * FROM gamecentral ORDER BY gamename";
@@ -77,10 +77,10 @@ namespace MetroGS.Pages
                             // Rows whose save path is "NOT SET" are skipped, the same filter used for
                             // the count, so the counter and the progress maximum agree. Columns are
                             // read by position, so the column order of gamecentral matters.
-                            if (datareader.GetString(2).ToString() != "NOT SET")
+                            if (datareader.GetString(2) != "NOT SET")
                             {
-                                gamename = datareader.GetString(1).ToString();
-                                savepath = datareader.GetString(2).ToString();
+                                gamename = datareader.GetString(1);
+                                savepath = datareader.GetString(2);
                                 Dispatcher.Invoke(() =>
                                 {
                                     backupcounting++;
@@ -195,7 +195,7 @@ namespace MetroGS.Pages
         /// </summary>
         private void uc_backup_Initialized(object sender, EventArgs e)
         {
-            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" +@AppDomain.CurrentDomain.BaseDirectory +"\\DataContent\\gamesdb.mdb");
+            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.JET.OLEDB.4.0;data source=" + AppDomain.CurrentDomain.BaseDirectory +"\\DataContent\\gamesdb.mdb");
             String sql = "SELECT * FROM gamecentral ORDER BY gamename";
             OleDbCommand da = new OleDbCommand(sql, conn);
             conn.Open();
@@ -205,7 +205,7 @@ namespace MetroGS.Pages
                 {
                     while (datareader.Read())
                     {
-                        if (datareader.GetString(2).ToString() != "NOT SET")
+                        if (datareader.GetString(2) != "NOT SET")
                         {
                             backupcount++;
                         }

@@ -16,7 +16,7 @@ namespace MetroGS.Pages
         {
             // Reads the whole changelog file beside the executable on every load. A missing file
             // throws here.
-            using (StreamReader tr = new StreamReader(@AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\changelog.txt"))
+            using (StreamReader tr = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "\\DataContent\\changelog.txt"))
             {
                 string data = tr.ReadToEnd();
                 tb_changelog.Text = data;
