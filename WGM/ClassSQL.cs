@@ -78,12 +78,12 @@ namespace WGM
             OleDbCommand com = new OleDbCommand(sql, conn);
             conn.Open();
             OleDbDataReader reader = com.ExecuteReader();
-            string str31, str2, str3, str4, str5, str6, str7;
+            string str1, str2, str3, str4, str5, str6, str7;
             String date = System.DateTime.Now.ToString("D");
             // Last-played values are stored as long-date text in the current culture, so the last
             // seven days are built as strings in the same format and compared as text; a change of
             // culture or format makes old rows stop matching.
-            str31 = (DateTime.Now).AddDays(-1).ToString("D"); str2 = (DateTime.Now).AddDays(-2).ToString("D"); str3 = (DateTime.Now).AddDays(-3).ToString("D"); str4 = (DateTime.Now).AddDays(-4).ToString("D"); str5 = (DateTime.Now).AddDays(-5).ToString("D"); str6 = (DateTime.Now).AddDays(-6).ToString("D"); str7 = (DateTime.Now).AddDays(-7).ToString("D");
+            str1 = (DateTime.Now).AddDays(-1).ToString("D"); str2 = (DateTime.Now).AddDays(-2).ToString("D"); str3 = (DateTime.Now).AddDays(-3).ToString("D"); str4 = (DateTime.Now).AddDays(-4).ToString("D"); str5 = (DateTime.Now).AddDays(-5).ToString("D"); str6 = (DateTime.Now).AddDays(-6).ToString("D"); str7 = (DateTime.Now).AddDays(-7).ToString("D");
             String date3;
             // Week numbers use ISO-style rules (the first week holds at least four days, weeks
             // start on Monday) and must match how playweek is stored, or the weekly filter will
@@ -109,13 +109,13 @@ namespace WGM
                         case "IP":
                             // With the 3-day setting, "recent" covers today and the three days
                             // before it, so four dates in all.
-                            if (Settings.Default.ipstatus == "3" && (sqlresult12 == date || sqlresult12 == str31 || sqlresult12 == str2 || sqlresult12 == str3))
+                            if (Settings.Default.ipstatus == "3" && (sqlresult12 == date || sqlresult12 == str1 || sqlresult12 == str2 || sqlresult12 == str3))
                             {
                                 Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                             }
                             if (Settings.Default.ipstatus == "7")
                             {
-                                if (sqlresult12 == date || sqlresult12 == str31 || sqlresult12 == str2 || sqlresult12 == str3 || sqlresult12 == str4 || sqlresult12 == str5 || sqlresult12 == str6 || sqlresult12 == str7)
+                                if (sqlresult12 == date || sqlresult12 == str1 || sqlresult12 == str2 || sqlresult12 == str3 || sqlresult12 == str4 || sqlresult12 == str5 || sqlresult12 == str6 || sqlresult12 == str7)
                                 {
                                     Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
@@ -141,7 +141,7 @@ namespace WGM
                         case "UF":
                             // UF is the exact opposite of the IP window, and also drops completed
                             // games and games never started.
-                            if (Settings.Default.ipstatus == "3" && (sqlresult12 != date && sqlresult12 != str31 && sqlresult12 != str2 && sqlresult12 != str3 && sqlresult13 != "Yes"))
+                            if (Settings.Default.ipstatus == "3" && (sqlresult12 != date && sqlresult12 != str1 && sqlresult12 != str2 && sqlresult12 != str3 && sqlresult13 != "Yes"))
                             {
                                 if (sqlresult12 != "Never Played")
                                 {
@@ -150,7 +150,7 @@ namespace WGM
                             }
                             if (Settings.Default.ipstatus == "7")
                             {
-                                if (sqlresult12 != date && sqlresult12 != str31 && sqlresult12 != str2 && sqlresult12 != str3 && sqlresult12 != str4 && sqlresult13 != "Yes" && sqlresult12 != str5 && sqlresult12 != str6 && sqlresult12 != str7)
+                                if (sqlresult12 != date && sqlresult12 != str1 && sqlresult12 != str2 && sqlresult12 != str3 && sqlresult12 != str4 && sqlresult13 != "Yes" && sqlresult12 != str5 && sqlresult12 != str6 && sqlresult12 != str7)
                                 {
                                     if (sqlresult12 != "Never Played")
                                     {
@@ -284,12 +284,12 @@ namespace WGM
                 if (sqlresult18 == "Yes")
                 {
                     Window.switch_favorite.IsChecked = true;
-                    Window.menuitem_selected5.IsEnabled = false;
+                    Window.menuitem_favorite.IsEnabled = false;
                 }
                 else
                 {
                     Window.switch_favorite.IsChecked = false;
-                    Window.menuitem_selected5.IsEnabled = true;
+                    Window.menuitem_favorite.IsEnabled = true;
                 }
                 if (sqlresult13 == "Yes")
                 {
@@ -347,19 +347,19 @@ namespace WGM
                 // actions that need the path are disabled while it is set.
                 if (sqlresult2 == "NOT SET")
                 {
-                    Window.textbox_rbackup.Text = "No"; Window.button_path.Content = "Set path to Savegame"; Window.menuitem_selected1.IsEnabled = false; //Display No/Set Path/false
+                    Window.textbox_rbackup.Text = "No"; Window.button_path.Content = "Set path to Savegame"; Window.menuitem_backup.IsEnabled = false; //Display No/Set Path/false
                 }
                 else
                 {
-                    Window.textbox_rbackup.Text = "Yes"; Window.button_path.Content = "Change path to Savegame"; Window.menuitem_selected1.IsEnabled = true; //Display Yes/Change Path/true
+                    Window.textbox_rbackup.Text = "Yes"; Window.button_path.Content = "Change path to Savegame"; Window.menuitem_backup.IsEnabled = true; //Display Yes/Change Path/true
                 }
                 if (sqlresult11 == "NOT SET")
                 {
-                    Window.button_exe.Content = "Set path to Exe"; Window.menuitem_selected0.IsEnabled = false; //Display Set Path/false
+                    Window.button_exe.Content = "Set path to Exe"; Window.menuitem_launch.IsEnabled = false; //Display Set Path/false
                 }
                 else
                 {
-                    Window.button_exe.Content = "Change path to Exe"; Window.menuitem_selected0.IsEnabled = true; //Display Change Path/true
+                    Window.button_exe.Content = "Change path to Exe"; Window.menuitem_launch.IsEnabled = true; //Display Change Path/true
                 }
                 Window.textbox_rcomp.Text = sqlresult3;
                 Window.combobox_comp.Text = sqlresult3;

@@ -245,7 +245,7 @@ namespace WGM
         /// Both captions of this button first restore the frame and hide the whole overlay. Only
         /// the "Download" caption then opens the release page and closes the window.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void button_download_Click(object sender, RoutedEventArgs e)
         {
             frame_main.Visibility = Visibility.Visible;
             textbox_status.Visibility = Visibility.Hidden;

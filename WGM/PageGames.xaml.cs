@@ -521,7 +521,7 @@ namespace WGM
 
         }
 
-        #region Proceduur
+        #region Procedure
 
             /// <summary>
             /// Copies the files of one folder, then its subfolders. The destination is created if
@@ -570,7 +570,7 @@ namespace WGM
 
         #region Context Menu Selected
 
-        private void menuitem_selected3_Click(object sender, RoutedEventArgs e)
+        private void menuitem_review_Click(object sender, RoutedEventArgs e)
         {
 
             tabControl.SelectedIndex = 1;
@@ -578,12 +578,12 @@ namespace WGM
             
         }
 
-        private void menuitem_selected4_Click(object sender, RoutedEventArgs e)
+        private void menuitem_edit_Click(object sender, RoutedEventArgs e)
         {
             tabControl.SelectedIndex = 2;
         }
 
-        private void menuitem_selected2_Click(object sender, RoutedEventArgs e)
+        private void menuitem_stats_Click(object sender, RoutedEventArgs e)
         {
 
             try
@@ -731,13 +731,13 @@ namespace WGM
             return value == null ? "" : value.Replace("'", "''");
         }
 
-        private void menuitem_selected0_Click(object sender, RoutedEventArgs e)
+        private void menuitem_launch_Click(object sender, RoutedEventArgs e)
         {
             // The menu's Launch and Play starts and stops a session exactly like the label.
             label_gamestart_MouseLeftButtonUp(sender, null);
         }
 
-        private void menuitem_selected1_Click(object sender, RoutedEventArgs e)
+        private void menuitem_backup_Click(object sender, RoutedEventArgs e)
         {
             if (listbox_gamelist.SelectedItem == null)
                 return;
@@ -856,7 +856,7 @@ namespace WGM
         }
         #endregion
 
-        #region Edit and Review Menager
+        #region Edit and Review Manager
         /// <summary>
         /// Edit save or edit interface button
         /// </summary>
@@ -1022,7 +1022,7 @@ namespace WGM
             }
         }
 
-        private void menuitem_selected5_Click(object sender, RoutedEventArgs e)
+        private void menuitem_favorite_Click(object sender, RoutedEventArgs e)
         {
             if (listbox_gamelist.SelectedItem == null)
                 return;
@@ -1051,7 +1051,7 @@ namespace WGM
             textbox_session.Visibility = Visibility.Hidden;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void button_steam_Click(object sender, RoutedEventArgs e)
         {
             if (listbox_gamelist.SelectedItem == null)
                 return;
