@@ -35,8 +35,8 @@ namespace WGM
             // Any tscolor value other than "Light" or "Dark" leaves the Light theme in place.
             var apptheme = Theme.Light;
             var acctheme = new SolidColorBrush();
-            // The contrast brush is opaque white: alpha 255 with full red, green and blue.
-            acctheme.Color = System.Windows.Media.Color.FromArgb(255, 255, 255, 255);
+            // The contrast brush is opaque white.
+            acctheme.Color = Colors.White;
 
             switch (Properties.Settings.Default.tscolor)
             {
