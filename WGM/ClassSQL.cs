@@ -84,11 +84,11 @@ namespace WGM
             // seven days are built as strings in the same format and compared as text; a change of
             // culture or format makes old rows stop matching.
             str1 = (DateTime.Now).AddDays(-1).ToString("D"); str2 = (DateTime.Now).AddDays(-2).ToString("D"); str3 = (DateTime.Now).AddDays(-3).ToString("D"); str4 = (DateTime.Now).AddDays(-4).ToString("D"); str5 = (DateTime.Now).AddDays(-5).ToString("D"); str6 = (DateTime.Now).AddDays(-6).ToString("D"); str7 = (DateTime.Now).AddDays(-7).ToString("D");
-            String date3;
+            String thisweek;
             // Week numbers use ISO-style rules (the first week holds at least four days, weeks
             // start on Monday) and must match how playweek is stored, or the weekly filter will
             // find no rows.
-            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 result5 = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday); date3 = result5.ToString();
+            CultureInfo myCI = CultureInfo.CurrentCulture; Int32 weeknumber = myCI.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday); thisweek = weeknumber.ToString();
 
             try
             {
@@ -122,7 +122,7 @@ namespace WGM
                             }
                             if (Settings.Default.ipstatus == "8")
                             {
-                                if (sqlresult14 == date3)
+                                if (sqlresult14 == thisweek)
                                 {
                                     Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
@@ -163,7 +163,7 @@ namespace WGM
                                 // A playweek or playmonth of "0" marks a game with no sessions
                                 // yet; those are left out so unstarted games do not show as
                                 // unfinished.
-                                if (sqlresult14 != date3 && sqlresult14 != "0" && sqlresult13 != "Yes")
+                                if (sqlresult14 != thisweek && sqlresult14 != "0" && sqlresult13 != "Yes")
                                 {
                                     Window.listbox_gamelist.Items.Add(reader.GetString(1)); //gamename
                                 }
@@ -330,7 +330,7 @@ namespace WGM
                     {
                         // This has to run before the next line, which shows sqlresultt3 as filled
                         // in by it.
-                        completiongstatus(gamename);
+                        completionstatus(gamename);
                         Window.textbox_rcompleted.Text = sqlresult16 + " Times / " + sqlresultt3;
                     }
                     else
@@ -422,7 +422,7 @@ namespace WGM
             }
         }
 
-        private void completiongstatus(String gamename)
+        private void completionstatus(String gamename)
         {
             DataTable results = new DataTable();
             conn.Open();
@@ -1441,9 +1441,9 @@ namespace WGM
                 }
                 conn.Close();
             }
-            // table1count walks the rows shown, table2count scans the ranking table, listbox holds
+            // table1count walks the rows shown, table2count scans the ranking table, rank holds
             // the number shown, and check marks that the current game's rank was found.
-            int table1count = 0, table2count = 0, listbox = 1, check = 0;
+            int table1count = 0, table2count = 0, rank = 1, check = 0;
             try
             {
                 // This loop has no exit condition; it ends only when indexing past the last row of
@@ -1456,28 +1456,28 @@ namespace WGM
                         {
                             // Mode 1 lists games alphabetically but numbers each by its rank in
                             // the play-time order: table2 is scanned from the top until the same
-                            // gamelink is found, and listbox counts the rows passed, so the rank
+                            // gamelink is found, and rank counts the rows passed, so the rank
                             // is the 1-based position in table2.
                             if (table1.Rows[table1count]["gamelink"].ToString() == table2.Rows[table2count]["gamelink"].ToString())
                             {
-                                Window.listview_tplaytime.Items.Add(new { num = listbox, gamename = table1.Rows[table1count]["gamelink"].ToString(), sumsession = table1.Rows[table1count]["SumOfsessiontime"].ToString() });
+                                Window.listview_tplaytime.Items.Add(new { num = rank, gamename = table1.Rows[table1count]["gamelink"].ToString(), sumsession = table1.Rows[table1count]["SumOfsessiontime"].ToString() });
                                 table1count = table1count + 1;
                                 check = 1;
                             }
                             // The rank counter moves on after a match too, which is harmless
                             // because it is reset to 1 right after the inner loop ends.
                             table2count = table2count + 1;
-                            listbox = listbox + 1;
+                            rank = rank + 1;
                         }
-                        table2count = 0; listbox = 1; check = 0;
+                        table2count = 0; rank = 1; check = 0;
                     }
                     if (mode == 2)
                     {
                         // Mode 2 lists table1 already sorted by total time, so the running counter
                         // is the rank directly.
-                        Window.listview_tplaytime.Items.Add(new { num = listbox, gamename = table1.Rows[table1count]["gamelink"].ToString(), sumsession = table1.Rows[table1count]["SumOfsessiontime"].ToString() });
+                        Window.listview_tplaytime.Items.Add(new { num = rank, gamename = table1.Rows[table1count]["gamelink"].ToString(), sumsession = table1.Rows[table1count]["SumOfsessiontime"].ToString() });
                         table1count = table1count + 1;
-                        listbox = listbox + 1;
+                        rank = rank + 1;
                     }
                 }
             }

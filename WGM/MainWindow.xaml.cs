@@ -257,12 +257,12 @@ namespace WGM
             {
                 // FileName is a web address, so starting the process hands it to the system's
                 // default handler, normally the browser.
-                Process close = new Process
+                Process browser = new Process
                 {
                     StartInfo = { FileName = "https://releases.example/" },
                     EnableRaisingEvents = false
                 };
-                close.Start();
+                browser.Start();
 
                 // The window closes only after the browser has been started.
                 this.Close();

@@ -170,7 +170,7 @@ namespace MetroGS.AppClass
                     {
                         // Reads the first completion row from timetrack. A game marked completed
                         // without such a row shows no date.
-                        completiongstatus(gn);
+                        completionstatus(gn);
 
 
                         Window.tb_completed.Text = sqlresult16 + " Times";
@@ -258,7 +258,7 @@ namespace MetroGS.AppClass
         /// Builds the text "Month day, year on type" from the first completion row, for example "3
         /// 7 2015" becomes "March 7, 2015 on ...".
         /// </summary>
-        private void completiongstatus(string gamename)
+        private void completionstatus(string gamename)
         {
             DataTable dt = new DataTable();
             conn.Open();
