@@ -733,9 +733,9 @@ namespace MetroGS.AppClass
             }
 
             // Rows 2 to 5 take the next four games the same way; with fewer games a row stays empty.
-            TextBlock[] names = { Window.tb_gl1_Copy, Window.tb_gl1_Copy1, Window.tb_gl1_Copy2, Window.tb_gl1_Copy3 };
-            TextBlock[] times = { Window.tb_tt1_Copy, Window.tb_tt1_Copy1, Window.tb_tt1_Copy2, Window.tb_tt1_Copy3 };
-            Image[] covers = { Window.img_c1_Copy, Window.img_c1_Copy1, Window.img_c1_Copy2, Window.img_c1_Copy3 };
+            TextBlock[] names = { Window.tb_gl2, Window.tb_gl3, Window.tb_gl4, Window.tb_gl5 };
+            TextBlock[] times = { Window.tb_tt2, Window.tb_tt3, Window.tb_tt4, Window.tb_tt5 };
+            Image[] covers = { Window.img_c2, Window.img_c3, Window.img_c4, Window.img_c5 };
             for (int i = 0; i < names.Length && i + 1 < dt.Rows.Count; i++)
             {
                 names[i].Text = dt.Rows[i + 1]["GameName"].ToString();
