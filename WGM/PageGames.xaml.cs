@@ -686,7 +686,7 @@ namespace WGM
                 // COUNT always returns one row, with 0 for a game that has never been played.
                 textbox_session.Text = dataTable3.Rows[0]["CountOfgamelink"] + " Times";
 
-                //Last Session
+                //Longest Session
 
                 DataTable dataTable4 = new DataTable();
 
@@ -696,8 +696,8 @@ namespace WGM
 
                     OleDbCommand dcmd4 = databaseConnection.CreateCommand();
                     dcmd4.CommandType = CommandType.Text;
-                    // Sorted newest first, and only row 0 is read, so this shows the last session.
-                    dcmd4.CommandText = "SELECT TOP 2 timetrack.sessiontime AS sessiontime FROM timetrack WHERE gamelink = ? ORDER BY ID DESC;";
+                    // Sorted longest first, and only row 0 is read, so this shows the longest session.
+                    dcmd4.CommandText = "SELECT TOP 2 timetrack.sessiontime AS sessiontime FROM timetrack WHERE gamelink = ? ORDER BY sessiontime DESC;";
                     dcmd4.Parameters.AddWithValue("@gamelink", gamelink);
                     OleDbDataReader dataReader4 = dcmd4.ExecuteReader();
                     if (dataReader4.HasRows)
